@@ -316,10 +316,10 @@ public class TreadmillUserControlTests
     [Fact]
     public void BrowseTestAndProfileLists()
     {
-        standIn.TestList.Add(new Dictionary<string, object> { { "name", "Conconi" }, { "number", (byte)1 }, { "testType", (byte)4 }, { "allowed", true } });
-        standIn.TestList.Add(new Dictionary<string, object> { { "name", "Cooper" }, { "number", (byte)2 }, { "testType", (byte)5 }, { "allowed", false } });
-        standIn.ProfList.Add(new Dictionary<string, object> { { "number", (byte)11 }, { "intervalType", (byte)0 }, { "allowed", true } });
-        standIn.ProfList.Add(new Dictionary<string, object> { { "number", (byte)12 }, { "intervalType", (byte)1 }, { "allowed", false } });
+        standIn.TestList.Add(Args("name", "Conconi", "number", (byte)1, "testType", (byte)4, "allowed", true));
+        standIn.TestList.Add(Args("name", "Cooper", "number", (byte)2, "testType", (byte)5, "allowed", false));
+        standIn.ProfList.Add(Args("number", (byte)11, "intervalType", (byte)0, "allowed", true));
+        standIn.ProfList.Add(Args("number", (byte)12, "intervalType", (byte)1, "allowed", false));
         List<string> tests = new List<string>(), profiles = new List<string>();
         string name = null;
         byte size = 0, number = 0, kind = 0;
