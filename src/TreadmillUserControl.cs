@@ -9,7 +9,8 @@ namespace XDOP.schemas_galdevia_org.service
     {
         /// <summary>
         /// Guards SubscribedToServiceEvents together with the AddCallback and RemoveCallback calls,
-        /// so the service callback is registered at most once at a time.
+        /// so the service callback is registered at most once at a time. The value cache and the
+        /// adding of event handlers are done under it too.
         /// </summary>
         private object LockSubscribedToServiceEvents = new object();
         /// <summary>
@@ -235,25 +236,30 @@ namespace XDOP.schemas_galdevia_org.service
                 return;
 
             // The old entry is dropped before the new one is added, so the cache holds exactly one
-            // latest value per variable name. Add alone would throw on a duplicate key.
-            if (MyVariableValues.ContainsKey(varName))
-                MyVariableValues.Remove(varName);
-            MyVariableValues.Add(varName, value);
+            // latest value per variable name. Add alone would throw on a duplicate key. The update
+            // holds the lock under which the event add accessors read the cache for their replay.
+            lock (LockSubscribedToServiceEvents)
+            {
+                if (MyVariableValues.ContainsKey(varName))
+                    MyVariableValues.Remove(varName);
+                MyVariableValues.Add(varName, value);
+            }
 
             #region this is an event storage! call all subscribers for this variable
             // The value is unboxed to byte. If the service delivers any other boxed type for these
             // names, the cast throws InvalidCastException inside the callback. Variables with
-            // other names are cached but raise no event.
-            if (varName.Equals("ControlStatus") && EventStorageControlStatus != null)
-                EventStorageControlStatus.Invoke((byte)value);
-            if (varName.Equals("HrcStatus") && EventStorageHrcStatus != null)
-                EventStorageHrcStatus.Invoke((byte)value);
-            if (varName.Equals("Mode") && EventStorageMode != null)
-                EventStorageMode.Invoke((byte)value);
-            if (varName.Equals("NextStepCountdown") && EventStorageNextStepCountdown != null)
-                EventStorageNextStepCountdown.Invoke((byte)value);
-            if (varName.Equals("Step") && EventStorageStep != null)
-                EventStorageStep.Invoke((byte)value);
+            // other names are cached but raise no event. Each storage is read once, so a handler
+            // removed on another thread meanwhile cannot leave a null to invoke.
+            if (varName.Equals("ControlStatus"))
+                EventStorageControlStatus?.Invoke((byte)value);
+            if (varName.Equals("HrcStatus"))
+                EventStorageHrcStatus?.Invoke((byte)value);
+            if (varName.Equals("Mode"))
+                EventStorageMode?.Invoke((byte)value);
+            if (varName.Equals("NextStepCountdown"))
+                EventStorageNextStepCountdown?.Invoke((byte)value);
+            if (varName.Equals("Step"))
+                EventStorageStep?.Invoke((byte)value);
             #endregion
 
         }
@@ -1177,8 +1183,10 @@ namespace XDOP.schemas_galdevia_org.service
                             if (MyVariableValues.ContainsKey("ControlStatus"))
                                 value((byte)MyVariableValues["ControlStatus"]);
                         SubscribedToServiceEvents = true;
+                        // Stored under the same lock as the removes' emptiness check, so a remove of
+                        // another event cannot detach the callback before this handler is stored.
+                        EventStorageControlStatus += value;
                     }
-                    EventStorageControlStatus += value;
                 }
             }
             remove
@@ -1240,8 +1248,8 @@ namespace XDOP.schemas_galdevia_org.service
                             if (MyVariableValues.ContainsKey("HrcStatus"))
                                 value((byte)MyVariableValues["HrcStatus"]);
                         SubscribedToServiceEvents = true;
+                        EventStorageHrcStatus += value;
                     }
-                    EventStorageHrcStatus += value;
                 }
             }
             remove
@@ -1294,8 +1302,8 @@ namespace XDOP.schemas_galdevia_org.service
                             if (MyVariableValues.ContainsKey("Mode"))
                                 value((byte)MyVariableValues["Mode"]);
                         SubscribedToServiceEvents = true;
+                        EventStorageMode += value;
                     }
-                    EventStorageMode += value;
                 }
             }
             remove
@@ -1349,8 +1357,8 @@ namespace XDOP.schemas_galdevia_org.service
                             if (MyVariableValues.ContainsKey("NextStepCountdown"))
                                 value((byte)MyVariableValues["NextStepCountdown"]);
                         SubscribedToServiceEvents = true;
+                        EventStorageNextStepCountdown += value;
                     }
-                    EventStorageNextStepCountdown += value;
                 }
             }
             remove
@@ -1403,8 +1411,8 @@ namespace XDOP.schemas_galdevia_org.service
                             if (MyVariableValues.ContainsKey("Step"))
                                 value((byte)MyVariableValues["Step"]);
                         SubscribedToServiceEvents = true;
+                        EventStorageStep += value;
                     }
-                    EventStorageStep += value;
                 }
             }
             remove
