@@ -288,7 +288,7 @@ namespace XDOP.schemas_galdevia_org.service
             dictIn.Add("duration", duration);
             // The return value of the action is not used. Failures surface only as exceptions from
             // InvokeAction.
-            object retVal = MyService.InvokeAction("Cooldown", dictIn, ref dictOut);
+            MyService.InvokeAction("Cooldown", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -318,7 +318,7 @@ namespace XDOP.schemas_galdevia_org.service
             dictIn.Add("min", min);
             dictIn.Add("sec", sec);
             dictIn.Add("stopFlag", stopFlag);
-            object retVal = MyService.InvokeAction("Countdown", dictIn, ref dictOut);
+            MyService.InvokeAction("Countdown", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -330,7 +330,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
             // An action without arguments still needs an empty input dictionary.
-            object retVal = MyService.InvokeAction("DecGrade", dictIn, ref dictOut);
+            MyService.InvokeAction("DecGrade", dictIn, ref dictOut);
         }
 
         /// <summary>Decrements the speed of a treadmill.</summary>
@@ -345,7 +345,7 @@ namespace XDOP.schemas_galdevia_org.service
             // accelIndex is passed unchecked. Per the parameter description, 0 is slow and 1 is
             // fast.
             dictIn.Add("accelIndex", accelIndex);
-            object retVal = MyService.InvokeAction("DecSpeed", dictIn, ref dictOut);
+            MyService.InvokeAction("DecSpeed", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -361,7 +361,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
             // The action takes no input. Its only result is read from the output dictionary.
-            object retVal = MyService.InvokeAction("FreezeStepperTestPause", dictIn, ref dictOut);
+            MyService.InvokeAction("FreezeStepperTestPause", dictIn, ref dictOut);
             // Each out argument is checked before it is unboxed, so a missing argument raises a
             // message naming the action and the argument instead of a KeyNotFoundException.
             if (!dictOut.ContainsKey("freezed"))
@@ -387,7 +387,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("GetHRCStatus", dictIn, ref dictOut);
+            MyService.InvokeAction("GetHRCStatus", dictIn, ref dictOut);
             // Outputs are assigned one by one. If a later argument is missing, the earlier ref
             // parameters have already been overwritten when the exception is thrown.
             if (!dictOut.ContainsKey("heartRate"))
@@ -426,7 +426,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("GetNextStepStatus", dictIn, ref dictOut);
+            MyService.InvokeAction("GetNextStepStatus", dictIn, ref dictOut);
             if (!dictOut.ContainsKey("mode"))
                 throw new Exception("An out argument couldn't be mapped, action was: GetNextStepStatus, Argument: mode");
             // Mode is read as a byte, whose single-bit values cover the modes up to 128.
@@ -461,7 +461,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("GetPersonData", dictIn, ref dictOut);
+            MyService.InvokeAction("GetPersonData", dictIn, ref dictOut);
             if (!dictOut.ContainsKey("sex"))
                 throw new Exception("An out argument couldn't be mapped, action was: GetPersonData, Argument: sex");
             // sex must come back as a boxed char, matching the char sent by SetPersonData.
@@ -508,7 +508,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("GetProfileStatus", dictIn, ref dictOut);
+            MyService.InvokeAction("GetProfileStatus", dictIn, ref dictOut);
             if (!dictOut.ContainsKey("number"))
                 throw new Exception("An out argument couldn't be mapped, action was: GetProfileStatus, Argument: number");
             number = (byte)dictOut["number"];
@@ -561,7 +561,7 @@ namespace XDOP.schemas_galdevia_org.service
 
             // index is passed unchecked. The entries are numbered 0 to 7.
             dictIn.Add("index", index);
-            object retVal = MyService.InvokeAction("GetProfListEntry", dictIn, ref dictOut);
+            MyService.InvokeAction("GetProfListEntry", dictIn, ref dictOut);
             if (!dictOut.ContainsKey("number"))
                 throw new Exception("An out argument couldn't be mapped, action was: GetProfListEntry, Argument: number");
             number = (byte)dictOut["number"];
@@ -613,7 +613,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
             dictIn.Add("index", index);
-            object retVal = MyService.InvokeAction("GetTestListEntry", dictIn, ref dictOut);
+            MyService.InvokeAction("GetTestListEntry", dictIn, ref dictOut);
             if (!dictOut.ContainsKey("name"))
                 throw new Exception("An out argument couldn't be mapped, action was: GetTestListEntry, Argument: name");
             // A name that comes back as null is assigned as null without error.
@@ -666,7 +666,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("GetTestStatus", dictIn, ref dictOut);
+            MyService.InvokeAction("GetTestStatus", dictIn, ref dictOut);
             if (!dictOut.ContainsKey("name"))
                 throw new Exception("An out argument couldn't be mapped, action was: GetTestStatus, Argument: name");
             name = (string)dictOut["name"];
@@ -709,7 +709,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
             // The action takes no input. The index is an output here, not a selector.
-            object retVal = MyService.InvokeAction("GetUKKTestResult", dictIn, ref dictOut);
+            MyService.InvokeAction("GetUKKTestResult", dictIn, ref dictOut);
             if (!dictOut.ContainsKey("heartRate500"))
                 throw new Exception("An out argument couldn't be mapped, action was: GetUKKTestResult, Argument: heartRate500");
             heartRate500 = (byte)dictOut["heartRate500"];
@@ -739,7 +739,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("HoldGrade", dictIn, ref dictOut);
+            MyService.InvokeAction("HoldGrade", dictIn, ref dictOut);
         }
 
         /// <summary>Holds the speed.</summary>
@@ -748,7 +748,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("HoldSpeed", dictIn, ref dictOut);
+            MyService.InvokeAction("HoldSpeed", dictIn, ref dictOut);
         }
 
         /// <summary>Increments the grade.</summary>
@@ -757,7 +757,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("IncGrade", dictIn, ref dictOut);
+            MyService.InvokeAction("IncGrade", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -772,7 +772,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
             dictIn.Add("accelIndex", accelIndex);
-            object retVal = MyService.InvokeAction("IncSpeed", dictIn, ref dictOut);
+            MyService.InvokeAction("IncSpeed", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -784,7 +784,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("Pause", dictIn, ref dictOut);
+            MyService.InvokeAction("Pause", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -795,7 +795,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("ProfileStepBack", dictIn, ref dictOut);
+            MyService.InvokeAction("ProfileStepBack", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -806,7 +806,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("ProfileStepForward", dictIn, ref dictOut);
+            MyService.InvokeAction("ProfileStepForward", dictIn, ref dictOut);
         }
 
         /// <summary>Emergency stop for the treadmill</summary>
@@ -815,7 +815,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("QuickStop", dictIn, ref dictOut);
+            MyService.InvokeAction("QuickStop", dictIn, ref dictOut);
         }
 
         /// <summary>Sets the person data.</summary>
@@ -842,7 +842,7 @@ namespace XDOP.schemas_galdevia_org.service
             dictIn.Add("age", age);
             dictIn.Add("weight", weight);
             dictIn.Add("size", size);
-            object retVal = MyService.InvokeAction("SetPersonData", dictIn, ref dictOut);
+            MyService.InvokeAction("SetPersonData", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -860,7 +860,7 @@ namespace XDOP.schemas_galdevia_org.service
             // A single value re-aligns the end of the currently active step, which also changes
             // the total length of the profile run.
             dictIn.Add("intervalEnd", intervalEnd);
-            object retVal = MyService.InvokeAction("SetProfileStepInterval", dictIn, ref dictOut);
+            MyService.InvokeAction("SetProfileStepInterval", dictIn, ref dictOut);
         }
 
         /// <summary>Show the next program step to the user.</summary>
@@ -887,7 +887,7 @@ namespace XDOP.schemas_galdevia_org.service
             dictIn.Add("speed", speed);
             dictIn.Add("grade", grade);
             dictIn.Add("time", time);
-            object retVal = MyService.InvokeAction("ShowNextStep", dictIn, ref dictOut);
+            MyService.InvokeAction("ShowNextStep", dictIn, ref dictOut);
         }
 
         /// <summary>Starts the heart rate control.</summary>
@@ -909,7 +909,7 @@ namespace XDOP.schemas_galdevia_org.service
             dictIn.Add("maxSpeed", maxSpeed);
             dictIn.Add("maxHeartrate", maxHeartrate);
             dictIn.Add("minHeartrate", minHeartrate);
-            object retVal = MyService.InvokeAction("StartHeartRateControl", dictIn, ref dictOut);
+            MyService.InvokeAction("StartHeartRateControl", dictIn, ref dictOut);
         }
 
         /// <summary>Starts the manual mode mode.</summary>
@@ -918,7 +918,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("StartManual", dictIn, ref dictOut);
+            MyService.InvokeAction("StartManual", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -930,7 +930,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("StartNextStepperTestInterval", dictIn, ref dictOut);
+            MyService.InvokeAction("StartNextStepperTestInterval", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -962,7 +962,7 @@ namespace XDOP.schemas_galdevia_org.service
             dictIn.Add("scaleSpeed", scaleSpeed);
             dictIn.Add("scaleGrade", scaleGrade);
             dictIn.Add("scaleInterval", scaleInterval);
-            object retVal = MyService.InvokeAction("StartProfile", dictIn, ref dictOut);
+            MyService.InvokeAction("StartProfile", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -993,7 +993,7 @@ namespace XDOP.schemas_galdevia_org.service
             dictIn.Add("startSpeed", startSpeed);
             dictIn.Add("interval", interval);
             dictIn.Add("speedIncrement", speedIncrement);
-            object retVal = MyService.InvokeAction("StartTestConconi", dictIn, ref dictOut);
+            MyService.InvokeAction("StartTestConconi", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -1004,7 +1004,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("StartTestCooper", dictIn, ref dictOut);
+            MyService.InvokeAction("StartTestCooper", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -1015,7 +1015,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("StartTestGardner", dictIn, ref dictOut);
+            MyService.InvokeAction("StartTestGardner", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -1031,7 +1031,7 @@ namespace XDOP.schemas_galdevia_org.service
 
             // The number should come from GetProfListEntry.
             dictIn.Add("number", number);
-            object retVal = MyService.InvokeAction("StartTestProfile", dictIn, ref dictOut);
+            MyService.InvokeAction("StartTestProfile", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -1050,7 +1050,7 @@ namespace XDOP.schemas_galdevia_org.service
             // interval is a byte, so it is limited to 255 seconds.
             dictIn.Add("endSpeed", endSpeed);
             dictIn.Add("interval", interval);
-            object retVal = MyService.InvokeAction("StartTestRamp", dictIn, ref dictOut);
+            MyService.InvokeAction("StartTestRamp", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -1090,7 +1090,7 @@ namespace XDOP.schemas_galdevia_org.service
             dictIn.Add("speedIncrement", speedIncrement);
             dictIn.Add("accelIndex", accelIndex);
             dictIn.Add("pauseTime", pauseTime);
-            object retVal = MyService.InvokeAction("StartTestStepper", dictIn, ref dictOut);
+            MyService.InvokeAction("StartTestStepper", dictIn, ref dictOut);
         }
 
         /// <summary>
@@ -1118,7 +1118,7 @@ namespace XDOP.schemas_galdevia_org.service
             dictIn.Add("age", age);
             dictIn.Add("weight", weight);
             dictIn.Add("size", size);
-            object retVal = MyService.InvokeAction("StartTestUKK", dictIn, ref dictOut);
+            MyService.InvokeAction("StartTestUKK", dictIn, ref dictOut);
         }
 
         /// <summary>Stops the currently running test or profile.</summary>
@@ -1127,7 +1127,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("Stop", dictIn, ref dictOut);
+            MyService.InvokeAction("Stop", dictIn, ref dictOut);
         }
 
         /// <summary>New action in version 1.1: manually controls a test of type cooper to go one step back in a profile.</summary>
@@ -1136,7 +1136,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("TestCooperStepBack", dictIn, ref dictOut);
+            MyService.InvokeAction("TestCooperStepBack", dictIn, ref dictOut);
         }
 
         /// <summary>New action in version 1.1: manually controls a test of type cooper to do the next step forward in a profile.</summary>
@@ -1145,7 +1145,7 @@ namespace XDOP.schemas_galdevia_org.service
             Dictionary<string, object> dictIn = new Dictionary<string, object>();
             Dictionary<string, object> dictOut = new Dictionary<string, object>();
 
-            object retVal = MyService.InvokeAction("TestCooperStepForward", dictIn, ref dictOut);
+            MyService.InvokeAction("TestCooperStepForward", dictIn, ref dictOut);
         }
 
         public byte ControlStatus
